@@ -36,13 +36,10 @@ namespace CalriRix
             // structure size.
             DevMode dm = this.DevMode;
             int modenum = 0;
-            int ret1 = 1;
 
-            // The loop stops only when the call returns zero, but that final failed call is still
-            // added, so the last entry is whatever dm held after the failure.
-            while (ret1 != 0)
+            // The loop stops when the call returns zero; only the modes it returned are added.
+            while (GetSettings(ref dm, modenum++) != 0)
             {
-                ret1 = GetSettings(ref dm, modenum++);
                 ret.Add(dm);
             }
             return ret;

@@ -16,14 +16,11 @@ namespace PInvoke.WindowsResolution
 
             DevMode dm = this.DevMode;
             int modenum = 0;
-            int ret1 = 1;
            
-            // Enumeration runs until EnumDisplaySettings returns zero, and the result of that last
-            // failed call is appended too, so the list always holds one entry more than the modes
-            // that succeeded.
-            while (ret1 != 0)
+            // Enumeration runs until EnumDisplaySettings returns zero; only the modes that
+            // succeeded are added.
+            while (GetSettings(ref dm, modenum++) != 0)
             {
-                ret1 = GetSettings(ref dm, modenum++);
                 ret.Add(dm);
             }
             return ret;
