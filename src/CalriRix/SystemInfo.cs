@@ -132,7 +132,7 @@ namespace CalriRix
                 decimal mbytes = memory;
                 // TotalVisibleMemorySize is in kilobytes, so two divisions by 1024 give GB, for
                 // example 8388608 -> 8.00 GB.
-                ret = (Decimal.Round(mbytes / 1024 / 1024, 2)).ToString() + " GB";
+                ret = (Decimal.Round(mbytes / 1024 / 1024, 2)).ToString("0.00") + " GB";
                 break;
             }
             return ret;
