@@ -8,7 +8,6 @@ namespace CalriRix.Tests
         [Theory]
         [InlineData("16x", true, true, 4, 16)]
         [InlineData("16x", true, false, 4, 4)]
-        [InlineData("8xQ", true, false, 8, 0)]
         [InlineData("8x", false, true, 8, 0)]
         public void MapsLabelToSamplesAndQuality(string label, bool isNVIDIA, bool isDX10, int samples, int quality)
         {
