@@ -4,7 +4,6 @@
  * DllImport("user32.dll"). It holds a fixed list of modes and a current mode; nothing
  * reaches a real display.
  */
-#include <stddef.h>
 
 #define ENUM_CURRENT_SETTINGS (-1)
 #define DM_BITSPERPEL 0x00040000
