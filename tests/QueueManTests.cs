@@ -34,10 +34,12 @@ namespace CalriRix.Tests
             queue.FromString(
                 "1920 x 1080 AA 4x 3X @ crossroads/dx10/DEMO/5\r\n" +
                 "1024 x 768 AA 2x 2X @ harbor rain fog/dx9/GAME/0\r\n" +
+                "1280 x 1024 AA 16xQ 2X @ harbor/dx10/DEMO/3\r\n" +
                 "1280 x 720 AA 4x 1X @ map2/dx9/GAME/1\r\n");
             Assert.Equal(
                 "1920 x 1080 AA 4x 3X @ crossroads/dx10/DEMO/5\r\n" +
-                "1024 x 768 AA 2x 2X @ harbor rain fog/dx9/GAME/8\r\n", queue.ToString());
+                "1024 x 768 AA 2x 2X @ harbor rain fog/dx9/GAME/8\r\n" +
+                "1280 x 1024 AA 16xQ 2X @ harbor/dx10/DEMO/3\r\n", queue.ToString());
         }
     }
 }

@@ -54,7 +54,7 @@ namespace CalriRix
             // Parses lines in the form ToString writes, for example "1920 x 1080 AA 4x 3X @ map
             // extra/dx11/MODE/8". Map allows only letters and spaces, so a map name with digits or
             // other signs makes the line not match, and it is skipped without notice.
-            Regex rx = new Regex(@"(?<w>[0-9]+)\sx\s(?<h>[0-9]+)\sAA\s(?<aa>[0-9]+)x\s(?<runs>[0-9]+)X\s@\s(?<map>[a-z ]+)/(?<api>[a-zA-Z0-9]+)/(?<mode>[A-Z]+)/(?<hora>[0-9]+)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+            Regex rx = new Regex(@"(?<w>[0-9]+)\sx\s(?<h>[0-9]+)\sAA\s(?<aa>[0-9]+xQ?)\s(?<runs>[0-9]+)X\s@\s(?<map>[a-z ]+)/(?<api>[a-zA-Z0-9]+)/(?<mode>[A-Z]+)/(?<hora>[0-9]+)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
             MatchCollection matches = rx.Matches(s);
 
@@ -83,9 +83,9 @@ namespace CalriRix
                     }
                 }
 
-                // AA is stored with its x suffix, and the resolution is rebuilt with single
-                // spaces, so a later ToString writes it back in the same form.
-                this.AddRun(string.Format("{0} x {1}", w, h), m, special, Utils.CInt(r), Utils.CInt(hora), mode, aa + "x", api);
+                // AA is stored as written, with its x and any Q suffix, and the resolution is
+                // rebuilt with single spaces, so a later ToString writes it back in the same form.
+                this.AddRun(string.Format("{0} x {1}", w, h), m, special, Utils.CInt(r), Utils.CInt(hora), mode, aa, api);
 
             }
         }
