@@ -12,6 +12,10 @@ namespace CalriRix.Tests
             Translator t = new Translator(AppDomain.CurrentDomain.BaseDirectory, "pt-br");
             Assert.Equal("pt-br", t.LanguageID);
             Assert.Equal("Modos de vídeo", t["modes"]);
+
+            // The same folder reached as a share keeps the leading double backslash.
+            string share = @"\\localhost" + AppDomain.CurrentDomain.BaseDirectory.Replace('/', '\\');
+            Assert.Equal("Modos de vídeo", new Translator(share, "pt-br")["modes"]);
         }
 
         [Fact]

@@ -18,9 +18,9 @@ namespace CalriRix
             this.xml = new XmlDocument();
             // With no resolver, external entities and DTDs in lang.xml are not fetched.
             this.xml.XmlResolver = null;
-            // A trailing backslash on path would give a doubled separator, which Replace folds
-            // back to one.
-            this.xml.Load(string.Format("{0}\\lang.xml", path).Replace("\\\\", "\\"));
+            // A trailing backslash on path is trimmed, so the separator is not doubled and a
+            // share's leading double backslash stays.
+            this.xml.Load(string.Format("{0}\\lang.xml", path.TrimEnd('\\')));
 
             // When the requested language has no lang node, en-us is used, so LanguageID may
             // differ from the argument.
