@@ -49,6 +49,10 @@ namespace PInvoke.WindowsResolution
                     ret = "ChangeDisplaySettigns API failed";
                     break;
 
+                case ReturnCodes.DISP_CHANGE_BADMODE:
+                    ret = "The graphics mode is not supported.";
+                    break;
+
                 case ReturnCodes.DISP_CHANGE_BADDUALVIEW:
                     ret = "The settings change was unsuccessful because system is DualView capable.";
                     break;
