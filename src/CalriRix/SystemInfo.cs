@@ -74,20 +74,20 @@ namespace CalriRix
                             }
                             key2.Close();
                         }
-                        if (catalyst_version == null)
-                        {
-                            catalyst_version = Utils.getProp(vc_obj, "DriverVersion").ToString();
+                    }
+                    if (catalyst_version == null)
+                    {
+                        catalyst_version = Utils.getProp(vc_obj, "DriverVersion").ToString();
 
-                            // For nv4_disp drivers, the version without dots keeps its last five
-                            // digits as release and minor, for example 6.14.11.9062 gives 61411
-                            // 9062 -> "GeForce Release 190 (190.62)".
-                            if (installeddisplaydrivers.ToLower().IndexOf("nv4_disp") != -1 && catalyst_version != null && catalyst_version.Length > 6)
-                            {
-                                catalyst_version = catalyst_version.Replace(".", "");
-                                string verap1 = catalyst_version.Substring(catalyst_version.Length - 2);
-                                string verap2 = catalyst_version.Substring(catalyst_version.Length - 5, 3);
-                                catalyst_version = string.Format("GeForce Release {0} ({0}.{1})", verap2, verap1);
-                            }
+                        // For nv4_disp drivers, the version without dots keeps its last five
+                        // digits as release and minor, for example 6.14.11.9062 gives 61411
+                        // 9062 -> "GeForce Release 190 (190.62)".
+                        if (installeddisplaydrivers.ToLower().IndexOf("nv4_disp") != -1 && catalyst_version != null && catalyst_version.Length > 6)
+                        {
+                            catalyst_version = catalyst_version.Replace(".", "");
+                            string verap1 = catalyst_version.Substring(catalyst_version.Length - 2);
+                            string verap2 = catalyst_version.Substring(catalyst_version.Length - 5, 3);
+                            catalyst_version = string.Format("GeForce Release {0} ({0}.{1})", verap2, verap1);
                         }
                     }
                     // When no ReleaseVersion was read, the WMI DriverDate is shown in brackets.
