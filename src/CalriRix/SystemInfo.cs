@@ -16,8 +16,8 @@ namespace CalriRix
         public string DriverVersion;
         public bool IsNVIDIA
         {
-            // Throws when no working video controller was found, because Gpu is then null.
-            get { return this.Gpu.ToLower().IndexOf("nvidia") == -1 ? false : true; }
+            // False when no working video controller was found, because Gpu is then null.
+            get { return this.Gpu == null || this.Gpu.ToLower().IndexOf("nvidia") == -1 ? false : true; }
         }
 
         public SystemInfo()
