@@ -145,9 +145,10 @@ namespace CalriRix
                 {
                     byte[] PostData = System.Text.Encoding.Default.GetBytes(sb.ToString());
                     req.ContentLength = PostData.Length;
-                    Stream reqStream = req.GetRequestStream();
-                    reqStream.Write(PostData, 0, PostData.Length);
-                    reqStream.Close();
+                    using (Stream reqStream = req.GetRequestStream())
+                    {
+                        reqStream.Write(PostData, 0, PostData.Length);
+                    }
                 }
             
                 // Non-success HTTP statuses throw a WebException from here, and the finally block
