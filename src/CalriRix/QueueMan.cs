@@ -19,15 +19,15 @@ namespace CalriRix
         {
             // Each run becomes one item under the evdalin root, with every field stored as a value
             // attribute on its own child element; ToString reads them back by these names.
-            XmlNode tmp = this.root.AppendChild(this.xml.CreateElement("item"));
-            tmp.AppendChild(this.xml.CreateElement("resolution")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _res;
-            tmp.AppendChild(this.xml.CreateElement("fsaa")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _fsaa;
-            tmp.AppendChild(this.xml.CreateElement("api")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _api;
-            tmp.AppendChild(this.xml.CreateElement("mode")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _modo;
-            tmp.AppendChild(this.xml.CreateElement("map")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _map;
-            tmp.AppendChild(this.xml.CreateElement("special")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _special;
-            tmp.AppendChild(this.xml.CreateElement("runs")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _runs.ToString();
-            tmp.AppendChild(this.xml.CreateElement("hour")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _hora.ToString();
+            XmlNode item = this.root.AppendChild(this.xml.CreateElement("item"));
+            item.AppendChild(this.xml.CreateElement("resolution")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _res;
+            item.AppendChild(this.xml.CreateElement("fsaa")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _fsaa;
+            item.AppendChild(this.xml.CreateElement("api")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _api;
+            item.AppendChild(this.xml.CreateElement("mode")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _modo;
+            item.AppendChild(this.xml.CreateElement("map")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _map;
+            item.AppendChild(this.xml.CreateElement("special")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _special;
+            item.AppendChild(this.xml.CreateElement("runs")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _runs.ToString();
+            item.AppendChild(this.xml.CreateElement("hour")).Attributes.Append(this.xml.CreateAttribute("value")).Value = _hora.ToString();
             
         }
 

@@ -85,9 +85,9 @@ namespace CalriRix
                         if (installeddisplaydrivers.ToLower().IndexOf("nv4_disp") != -1 && catalyst_version != null && catalyst_version.Length > 6)
                         {
                             catalyst_version = catalyst_version.Replace(".", "");
-                            string verap1 = catalyst_version.Substring(catalyst_version.Length - 2);
-                            string verap2 = catalyst_version.Substring(catalyst_version.Length - 5, 3);
-                            catalyst_version = string.Format("GeForce Release {0} ({0}.{1})", verap2, verap1);
+                            string minorVersion = catalyst_version.Substring(catalyst_version.Length - 2);
+                            string releaseNumber = catalyst_version.Substring(catalyst_version.Length - 5, 3);
+                            catalyst_version = string.Format("GeForce Release {0} ({0}.{1})", releaseNumber, minorVersion);
                         }
                     }
                     // When no ReleaseVersion was read, the WMI DriverDate is shown in brackets.
