@@ -155,9 +155,8 @@ namespace CalriRix
                 // still closes any response obtained.
                 resp = (HttpWebResponse)req.GetResponse();
                 Stream receiveStream = resp.GetResponseStream();
-                Encoding encode = System.Text.Encoding.Default;
 
-                StreamReader sr = new StreamReader(receiveStream, encode);
+                StreamReader sr = new StreamReader(receiveStream, Encoding.Default);
                 // Reads in 1024-char chunks until Read returns 0; the builder is reused to collect
                 // the page text.
                 Char[] read = new Char[1024];
@@ -166,12 +165,10 @@ namespace CalriRix
                 //limpa o string builder!
                 sb.Length = 0;
 
-                string res;
                 while (count > 0)
                 {
 
-                    res = new String(read, 0, count);
-                    sb.Append(res);
+                    sb.Append(read, 0, count);
 
                     count = sr.Read(read, 0, 1024);
 

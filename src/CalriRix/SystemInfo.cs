@@ -43,8 +43,7 @@ namespace CalriRix
                     // AdapterRAM is a 32-bit value in bytes, so a card with more than 4 GB is
                     // shown with a truncated size.
                     uint adapterRam = (uint)Utils.getProp(vc_obj, "AdapterRAM");
-                    string tmp = (adapterRam / 1024 / 1024).ToString();
-                    this.Gpu = string.Format("{0} {1} MB", Utils.getProp(vc_obj, "Description").ToString(), tmp);
+                    this.Gpu = string.Format("{0} {1} MB", Utils.getProp(vc_obj, "Description").ToString(), adapterRam / 1024 / 1024);
                     string catalyst_version = null;
                     string release_version = null;
                     string registrypath;
