@@ -17,7 +17,7 @@ namespace CalriRix
         public bool IsNVIDIA
         {
             // False when no working video controller was found, because Gpu is then null.
-            get { return this.Gpu == null || this.Gpu.ToLower().IndexOf("nvidia") == -1 ? false : true; }
+            get { return this.Gpu != null && this.Gpu.ToLower().IndexOf("nvidia") != -1; }
         }
 
         public SystemInfo()
